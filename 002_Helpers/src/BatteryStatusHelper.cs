@@ -5,10 +5,6 @@ using System.IO;
 
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
-using System.Windows.Resources;
 using CSharp___DllImport.Phone;
 using System.IO.IsolatedStorage;
 

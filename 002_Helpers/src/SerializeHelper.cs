@@ -1,11 +1,8 @@
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 
 using Polenter.Serialization;
-using Polenter.Serialization.Core;
 
 namespace Helpers
 {

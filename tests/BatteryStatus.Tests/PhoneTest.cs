@@ -1,0 +1,30 @@
+using System.IO.IsolatedStorage;
+using System.Linq;
+using CSharp___DllImport.Phone;
+using Microsoft.Phone.Shell;
+using Xunit;
+
+// The tests share the phone's state (settings, isolated store, tile, battery), so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BatteryStatus.Tests
+{
+    /// <summary>
+    /// Starts each test on a fresh phone: no settings, an empty isolated store, a blank tile and the
+    /// battery at 47% off the charger.
+    /// </summary>
+    public abstract class PhoneTest
+    {
+        protected PhoneTest()
+        {
+            IsolatedStorageSettings.ApplicationSettings.Clear();
+            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+                foreach (string file in store.GetFileNames())
+                    store.DeleteFile(file);
+            ShellTile.ActiveTiles.First().Update(new StandardTileData());
+            Battery.Set(47, false);
+        }
+
+        protected static StandardTileData Tile => ShellTile.ActiveTiles.First().Data;
+    }
+}
