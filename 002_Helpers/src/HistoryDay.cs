@@ -38,5 +38,13 @@ namespace Helpers
             get { return historyDate; }
             set { historyDate = value; }
         }
+
+        /// <summary>
+        /// The History page's day picker shows a day by its date.
+        /// </summary>
+        public override string ToString()
+        {
+            return HistoryDate;
+        }
     }
 }

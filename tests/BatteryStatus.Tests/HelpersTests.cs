@@ -10,13 +10,6 @@ namespace BatteryStatus.Tests
 {
     public class HelpersTests : PhoneTest
     {
-        private static HistoryDay Day(string date, params int[] charges)
-        {
-            var day = new HistoryDay { HistoryDate = date };
-            day.HistoryList.AddRange(charges.Select(c => new HistoryStore(c, DateTime.Today.AddHours(9))));
-            return day;
-        }
-
         [Fact]
         public void UpdateTileShowsChargeStateAndTheRoundedImage()
         {

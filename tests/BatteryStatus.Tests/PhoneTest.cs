@@ -1,6 +1,8 @@
+using System;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using CSharp___DllImport.Phone;
+using Helpers;
 using Microsoft.Phone.Shell;
 using Xunit;
 
@@ -26,5 +28,12 @@ namespace BatteryStatus.Tests
         }
 
         protected static StandardTileData Tile => ShellTile.ActiveTiles.First().Data;
+
+        protected static HistoryDay Day(string date, params int[] charges)
+        {
+            var day = new HistoryDay { HistoryDate = date };
+            day.HistoryList.AddRange(charges.Select(c => new HistoryStore(c, DateTime.Today.AddHours(9))));
+            return day;
+        }
     }
 }
