@@ -80,17 +80,16 @@ namespace PhoneHost
                 else
                     Console.WriteLine("commands: tap TEXT, pick TEXT, back, rotate LandscapeLeft|LandscapeRight|Portrait, battery PERCENT on|off, agent, tile");
             }
-            catch (Exception e) when (App.ReportUnhandledException(e) || Stopped(e))
+            catch (Exception e)
             {
+                // As on a phone, an exception that no handler of the app handles closes it.
+                if (!App.ReportUnhandledException(e))
+                {
+                    Console.WriteLine("the app stopped: " + e);
+                    return false;
+                }
             }
             return true;
-        }
-
-        private static bool Stopped(Exception e)
-        {
-            Console.WriteLine("the app stopped: " + e);
-            Environment.Exit(1);
-            return false;
         }
 
         /// <summary>

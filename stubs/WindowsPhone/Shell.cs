@@ -29,12 +29,12 @@ namespace Microsoft.Phone.Shell
 
     public class ApplicationBarIconButton : ApplicationBarMenuItem
     {
+        /// <summary>
+        /// The icon is not drawn here.
+        /// </summary>
         public ApplicationBarIconButton(Uri iconUri)
         {
-            IconUri = iconUri;
         }
-
-        public Uri IconUri { get; set; }
     }
 
     public enum IdleDetectionMode
