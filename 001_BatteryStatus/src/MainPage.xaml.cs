@@ -51,6 +51,24 @@ namespace BatteryStatus
             // constructor always runs before OnNavigatedTo.
             if (!appSettings.Contains("init")) 
                 createSettings();
+            // A periodic task expires after 14 days, so each launch registers it again while the
+            // live tile is on.
+            else if (Convert.ToBoolean(appSettings["agent"]))
+            {
+                PeriodicTask periodicTask = new PeriodicTask("Battery Status");
+                periodicTask.Description = Localization.AppResources.agentText;
+                periodicTask.ExpirationTime = System.DateTime.Now.AddDays(14);
+                if (ScheduledActionService.Find(periodicTask.Name) != null)
+                    ScheduledActionService.Remove(periodicTask.Name);
+                try
+                {
+                    ScheduledActionService.Add(periodicTask);
+                }
+                catch (InvalidOperationException ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+            }
 
             // Runs after the defaults above exist, so a first launch still updates the tile.
             BatteryStatusHelper.updateTile();
@@ -92,10 +110,18 @@ namespace BatteryStatus
                 {
                     ScheduledActionService.Remove(periodicTask.Name);
                 } 
-                ScheduledActionService.Add(periodicTask);
-                // Asks the system to run the task in about one minute instead of waiting for its
-                // normal schedule.
-                ScheduledActionService.LaunchForTest("Battery Status", TimeSpan.FromMinutes(1));
+                // Add throws when the user has turned off the app's background tasks.
+                try
+                {
+                    ScheduledActionService.Add(periodicTask);
+                    // Asks the system to run the task in about one minute instead of waiting for its
+                    // normal schedule.
+                    ScheduledActionService.LaunchForTest("Battery Status", TimeSpan.FromMinutes(1));
+                }
+                catch (InvalidOperationException ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             
 
         }

@@ -83,8 +83,11 @@ namespace BatteryStatus
             IsolatedStorageSettings appSettings = IsolatedStorageSettings.ApplicationSettings;
             // IsChecked is bool?, so a nullable value is stored. Readers use Convert.ToBoolean,
             // which turns null into false.
+            bool keptHistory = Convert.ToBoolean(appSettings["keepHistory"]);
             appSettings["keepHistory"] = toggleSwitchLog.IsChecked;
             appSettings["charging"] = toggleSwitchCharge.IsChecked;
+            // Read at launch, which registers the task again while the live tile is on.
+            appSettings["agent"] = toggleSwitchLiveTile.IsChecked;
             if (toggleSwitchLiveTile.IsChecked == true)
             {
                 PeriodicTask periodicTask = new PeriodicTask("Battery Status");
@@ -96,8 +99,16 @@ namespace BatteryStatus
                 {
                     ScheduledActionService.Remove(periodicTask.Name);
                 } 
-                ScheduledActionService.Add(periodicTask);
-                ScheduledActionService.LaunchForTest("Battery Status", TimeSpan.FromMinutes(1));
+                // Add throws when the user has turned off the app's background tasks.
+                try
+                {
+                    ScheduledActionService.Add(periodicTask);
+                    ScheduledActionService.LaunchForTest("Battery Status", TimeSpan.FromMinutes(1));
+                }
+                catch (InvalidOperationException ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
             else
             {
@@ -106,9 +117,9 @@ namespace BatteryStatus
                     ScheduledActionService.Remove("Battery Status");
                 } 
             }
-            // Saving with logging on always starts an empty history file, even when logging was
-            // already on.
-            if (toggleSwitchLog.IsChecked == true)
+            // Turning logging on starts an empty history file; saving with logging already on keeps
+            // the history.
+            if (toggleSwitchLog.IsChecked == true && !keptHistory)
             {
                 HistoryHelper.writeHistoryFile(new System.Collections.Generic.List<HistoryDay>());
             }

@@ -47,9 +47,8 @@ namespace Helpers
                 {
                     try
                     {
-                        // OpenOrCreate does not truncate, so if the new data is shorter than the
-                        // old file, old bytes stay at the end.
-                        using (var isoStream = isoFile.OpenFile(filename, FileMode.OpenOrCreate))
+                        // Create truncates, so no old bytes stay after shorter new data.
+                        using (var isoStream = isoFile.OpenFile(filename, FileMode.Create))
                         {
                             SerializeHelper.Serialize(isoStream, hist);
                             isoStream.Close();

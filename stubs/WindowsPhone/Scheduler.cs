@@ -1,6 +1,7 @@
 // Stand-in for the phone's scheduler (Microsoft.Phone.Scheduler): the app's periodic tasks, kept in a
 // file of its isolated store, and the agent base class whose Run the phone host calls when a task
-// comes due.
+// comes due. The person can turn the app's background tasks off in the phone's settings
+// (BACKGROUND_TASKS=off); Add then refuses.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,11 @@ namespace Microsoft.Phone.Scheduler
     public static class ScheduledActionService
     {
         private const string FileName = "ScheduledActions.json";
+
+        /// <summary>
+        /// Whether the phone's settings have turned the app's background tasks off.
+        /// </summary>
+        public static bool Disabled { get; set; } = Environment.GetEnvironmentVariable("BACKGROUND_TASKS") == "off";
 
         /// <summary>
         /// The registered tasks that have not expired.
@@ -69,6 +75,8 @@ namespace Microsoft.Phone.Scheduler
 
         public static void Add(PeriodicTask task)
         {
+            if (Disabled)
+                throw new InvalidOperationException("Background tasks are turned off for this app in the phone's settings.");
             List<PeriodicTask> tasks = Load();
             if (tasks.Exists(t => t.Name == task.Name))
                 throw new InvalidOperationException("A task named \"" + task.Name + "\" is already scheduled.");

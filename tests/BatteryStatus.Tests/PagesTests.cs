@@ -20,7 +20,7 @@ namespace BatteryStatus.Tests
     /// </summary>
     public class PagesTests : PhoneTest
     {
-        private readonly Phone phone;
+        private Phone phone;
 
         /// <summary>
         /// Launches the app on the fresh phone that the base class sets up.
@@ -52,6 +52,36 @@ namespace BatteryStatus.Tests
             Assert.Empty(HistoryHelper.readHistoryFile());
             Assert.NotNull(ScheduledActionService.Find("Battery Status"));
             Assert.Equal("Battery at 47%", Tile.Title);
+        }
+
+        [Fact]
+        public void ALaunchRegistersAnExpiredTaskAgainUnlessTheLiveTileIsOff()
+        {
+            // As when the task has expired after its 14 days.
+            ScheduledActionService.Remove("Battery Status");
+            phone = new Phone();
+            Assert.NotNull(ScheduledActionService.Find("Battery Status"));
+
+            phone.Do("tap settings");
+            phone.Do("tap Live tile");
+            phone.Do("tap save");
+            phone = new Phone();
+            Assert.Null(ScheduledActionService.Find("Battery Status"));
+        }
+
+        [Fact]
+        public void WithBackgroundTasksTurnedOffTheAppStillStartsAndSaves()
+        {
+            ScheduledActionService.Disabled = true;
+            IsolatedStorageSettings.ApplicationSettings.Clear();
+            phone = new Phone();
+            Assert.IsType<MainPage>(phone.Page);
+
+            phone.Do("tap settings");
+            phone.Do("tap Show charging state");
+            Assert.True(phone.Do("tap save"));
+            Assert.IsType<MainPage>(phone.Page);
+            Assert.Equal(false, IsolatedStorageSettings.ApplicationSettings["charging"]);
         }
 
         [Fact]
@@ -151,6 +181,12 @@ namespace BatteryStatus.Tests
             phone.RunAgent();
             Assert.Equal("Battery at 30%", Tile.Title);
             Assert.Equal("charging", Tile.BackTitle);
+            Assert.Equal(30, HistoryHelper.readHistoryFile().Single().HistoryList.Single().Charge);
+
+            // Saving again with history already kept leaves the log as it is.
+            phone.Do("tap settings");
+            phone.Do("tap Show charging state");
+            phone.Do("tap save");
             Assert.Equal(30, HistoryHelper.readHistoryFile().Single().HistoryList.Single().Charge);
         }
     }

@@ -3,6 +3,7 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using CSharp___DllImport.Phone;
 using Helpers;
+using Microsoft.Phone.Scheduler;
 using Microsoft.Phone.Shell;
 using Xunit;
 
@@ -13,7 +14,7 @@ namespace BatteryStatus.Tests
 {
     /// <summary>
     /// Starts each test on a fresh phone: no settings, an empty isolated store, a blank tile and the
-    /// battery at 47% off the charger.
+    /// battery at 47% off the charger, and background tasks allowed.
     /// </summary>
     public abstract class PhoneTest
     {
@@ -25,6 +26,7 @@ namespace BatteryStatus.Tests
                     store.DeleteFile(file);
             ShellTile.ActiveTiles.First().Update(new StandardTileData());
             Battery.Set(47, false);
+            ScheduledActionService.Disabled = false;
         }
 
         protected static StandardTileData Tile => ShellTile.ActiveTiles.First().Data;
