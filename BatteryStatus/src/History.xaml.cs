@@ -24,10 +24,10 @@ namespace BatteryStatus
             this.ApplicationBar.IsVisible = true;
             this.ApplicationBar.IsMenuEnabled = false;
 
-            ApplicationBarIconButton settings = new ApplicationBarIconButton(new Uri("/Images/clear.png", UriKind.Relative));
-            settings.Text = AppResources.clear;
-            settings.Click += new EventHandler(CleanButton_Click);
-            this.ApplicationBar.Buttons.Add(settings);
+            ApplicationBarIconButton clear = new ApplicationBarIconButton(new Uri("/Images/clear.png", UriKind.Relative));
+            clear.Text = AppResources.clear;
+            clear.Click += new EventHandler(CleanButton_Click);
+            this.ApplicationBar.Buttons.Add(clear);
 
             IsolatedStorageSettings appSettings = IsolatedStorageSettings.ApplicationSettings;
             // History is read only while logging is on. Otherwise the list stays empty and the
@@ -100,7 +100,7 @@ namespace BatteryStatus
 
 
                 // SelectedDay must be a valid index into HistoryList in its current order.
-                List<HistoryStore> data2 = HistoryList[SelectedDay].HistoryList;
+                List<HistoryStore> readings = HistoryList[SelectedDay].HistoryList;
 
                 // Data is cleared and refilled in place because the chart is bound to this
                 // instance and the property raises no change notification.
@@ -108,9 +108,9 @@ namespace BatteryStatus
                 {
                     Data.Clear();
                 }
-                if (data2.Count > 0)
+                if (readings.Count > 0)
                 {
-                    foreach (HistoryStore it in data2)
+                    foreach (HistoryStore it in readings)
                     {
 
                         // Time.ToString() becomes the category label on the x axis, and Charge
